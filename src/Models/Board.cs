@@ -185,8 +185,8 @@ public class Board : MonoBehaviour
                 Cell CellComponent = CellObj.GetComponent<Cell>();
                 if (CellComponent.isOccupiedProp)
                 {
-                    GameObject DestroyingCell = CellComponent.CheckerProp;
-                    if (DestroyingCell != null && DestroyingCell.GetComponent<Checker>().ColorProp != CheckerComponent.ColorProp && x - 2 >= 1 && x - 2 <= 8 &&
+                    GameObject CheckerOnTheCell = CellComponent.CheckerProp;
+                    if (CheckerOnTheCell != null && CheckerOnTheCell.GetComponent<Checker>().ColorProp != CheckerComponent.ColorProp && x - 2 >= 1 && x - 2 <= 8 &&
                         y - 2 >= 1 && y - 2 <= 8)
                     {
                         GameObject DestroyingCellObject = GameObject.Find($"{x - 2}{y - 2}Cell");
@@ -213,8 +213,8 @@ public class Board : MonoBehaviour
                 Cell CellComponent = CellObj.GetComponent<Cell>();
                 if (CellComponent.isOccupiedProp)
                 {
-                    GameObject DestroyingCell = CellComponent.CheckerProp;
-                    if (DestroyingCell != null && DestroyingCell.GetComponent<Checker>().ColorProp != CheckerComponent.ColorProp && x + 2 >= 1 && x + 2 <= 8 &&
+                    GameObject CheckerOnTheCell = CellComponent.CheckerProp;
+                    if (CheckerOnTheCell != null && CheckerOnTheCell.GetComponent<Checker>().ColorProp != CheckerComponent.ColorProp && x + 2 >= 1 && x + 2 <= 8 &&
                         y - 2 >= 1 && y - 2 <= 8)
                     {
                         GameObject DestroyingCellObject = GameObject.Find($"{x + 2}{y - 2}Cell");
@@ -304,8 +304,8 @@ public class Board : MonoBehaviour
                 Cell CellComponent = CellObj.GetComponent<Cell>();
                 if (CellComponent.isOccupiedProp)
                 {
-                    GameObject DestroyingCell = CellComponent.CheckerProp;
-                    if (DestroyingCell != null && DestroyingCell.GetComponent<Checker>().ColorProp != CheckerComponent.ColorProp && x + 2 >= 1 && x + 2 <= 8 &&
+                    GameObject CheckerOnTheCell = CellComponent.CheckerProp;
+                    if (CheckerOnTheCell != null && CheckerOnTheCell.GetComponent<Checker>().ColorProp != CheckerComponent.ColorProp && x + 2 >= 1 && x + 2 <= 8 &&
                         y + 2 >= 1 && y + 2 <= 8)
                     {
                         GameObject DestroyingCellObject = GameObject.Find($"{x + 2}{y + 2}Cell");
@@ -331,8 +331,8 @@ public class Board : MonoBehaviour
                 Cell CellComponent = CellObj.GetComponent<Cell>();
                 if (CellComponent.isOccupiedProp)
                 {
-                    GameObject DestroyingCell = CellComponent.CheckerProp;
-                    if (DestroyingCell != null && DestroyingCell.GetComponent<Checker>().ColorProp != CheckerComponent.ColorProp && x - 2 >= 1 && x - 2 <= 8 &&
+                    GameObject CheckerOnTheCell = CellComponent.CheckerProp;
+                    if (CheckerOnTheCell != null && CheckerOnTheCell.GetComponent<Checker>().ColorProp != CheckerComponent.ColorProp && x - 2 >= 1 && x - 2 <= 8 &&
                         y + 2 >= 1 && y + 2 <= 8)
                     {
                         GameObject DestroyingCellObject = GameObject.Find($"{x - 2}{y + 2}Cell");
