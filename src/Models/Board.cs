@@ -541,10 +541,10 @@ public class Board : MonoBehaviour
                 int b = y+1;
                 while (a<=8 && b<=8)
                 {
-                    GameObject Cellcheckcell = GameObject.Find($"{a}{b}Cell");
-                    if (Cellcheckcell !=null)
+                    GameObject CellObj = GameObject.Find($"{a}{b}Cell");
+                    if (CellObj !=null)
                     {
-                        Cell CellComponent =  Cellcheckcell.GetComponent<Cell>();
+                        Cell CellComponent =  CellObj.GetComponent<Cell>();
                         if (!CellComponent.isOccupiedProp && !CheckerComponent.CanTakeProp)
                         {
                             Moves[indexOfMove,0] = a;
@@ -603,10 +603,10 @@ public class Board : MonoBehaviour
                 b = y + 1;
                 while (a >= 1 && b <= 8 )
                 {
-                    GameObject Cellcheckcell = GameObject.Find($"{a}{b}Cell");
-                    if (Cellcheckcell != null)
+                    GameObject CellObj = GameObject.Find($"{a}{b}Cell");
+                    if (CellObj != null)
                     {
-                        Cell CellComponent = Cellcheckcell.GetComponent<Cell>();
+                        Cell CellComponent = CellObj.GetComponent<Cell>();
                         if (!CellComponent.isOccupiedProp && !CheckerComponent.CanTakeProp)
                         {
                             Moves[indexOfMove, 0] = a;
@@ -665,10 +665,10 @@ public class Board : MonoBehaviour
                 b = y -1;
                 while (a <= 8 && b >=1 )
                 {
-                    GameObject Cellcheckcell = GameObject.Find($"{a}{b}Cell");
-                    if (Cellcheckcell != null)
+                    GameObject CellObj = GameObject.Find($"{a}{b}Cell");
+                    if (CellObj != null)
                     {
-                        Cell CellComponent = Cellcheckcell.GetComponent<Cell>();
+                        Cell CellComponent = CellObj.GetComponent<Cell>();
                         if (!CellComponent.isOccupiedProp && !CheckerComponent.CanTakeProp)
                         {
                             Moves[indexOfMove, 0] = a;
@@ -727,10 +727,10 @@ public class Board : MonoBehaviour
                 b = y-1;
                 while (a >= 1 && b >= 1)
                 {
-                    GameObject Cellcheckcell = GameObject.Find($"{a}{b}Cell");
-                    if (Cellcheckcell != null)
+                    GameObject CellObj = GameObject.Find($"{a}{b}Cell");
+                    if (CellObj != null)
                     {
-                        Cell CellComponent = Cellcheckcell.GetComponent<Cell>();
+                        Cell CellComponent = CellObj.GetComponent<Cell>();
                         if (!CellComponent.isOccupiedProp && !CheckerComponent.CanTakeProp)
                         {
                             Moves[indexOfMove, 0] = a;
